@@ -1,0 +1,10 @@
+namespace Validador.Core.Util
+{
+    public static class Seguranca
+    {
+        /// <summary>
+        /// A const is copied into calling assemblies, so changing it requires rebuilding them.
+        /// </summary>
+        public const string SenhaCompressao = "COMPRESSION_PASSWORD_PLACEHOLDER";
+    }
+}
