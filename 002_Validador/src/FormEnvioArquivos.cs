@@ -16,6 +16,7 @@ using Validador.Core.TO;
 using Validador.Core.Util;
 using Validador.Properties;
 using TOArquivo = Validador.Core.SvcValidarLivro.TOArquivo;
+using TOUploadArquivo = Validador.Core.SvcUploadLivro.TOUploadArquivo;
 
 namespace Validador
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Threading;
 using System.Globalization;
-using Validador.Core.Classes;
 using Validador.Core.Util;
-using Validador.Core.Interface;
 using Validador.Core.Modelo;
 using System.Windows.Forms;
 

@@ -409,6 +409,10 @@ namespace Validador.Core.Service
         {
             try
             {
+                // Mono has no "Memory" category and reads 0 from it instead of throwing.
+                if (!PerformanceCounterCategory.Exists("Memory"))
+                    return true;
+
                 PerformanceCounter ramCounter = new PerformanceCounter("Memory", "Available MBytes");
                 // Integer division drops the remainder. A 1,572,864-byte file counts as 1 MB, and
                 // anything under 1,048,576 bytes counts as 0.

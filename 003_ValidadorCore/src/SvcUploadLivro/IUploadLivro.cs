@@ -1,6 +1,7 @@
 namespace Validador.Core.SvcUploadLivro
 {
     using System;
+    using UploadResponse = Validador.Core.SvcValidarLivro.UploadResponse;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -1,5 +1,6 @@
 namespace Validador.Core.SvcUploadLivro {
     using System;
+    using UploadResponse = Validador.Core.SvcValidarLivro.UploadResponse;
     
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]

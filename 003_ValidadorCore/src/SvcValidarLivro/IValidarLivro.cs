@@ -19,10 +19,10 @@ namespace Validador.Core.SvcValidarLivro
         System.Threading.Tasks.Task<string> DummyBarramentoAsync();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IValidarLivro/PegarHoraServidorTELRADOR", ReplyAction="http://tempuri.org/IValidarLivro/PegarHoraServidorTELRADORResponse")]
-        System.DateTime PegarHoraServidorTELRADOR();
+        System.DateTime PegarHoraServidorSEF();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IValidarLivro/PegarHoraServidorTELRADOR", ReplyAction="http://tempuri.org/IValidarLivro/PegarHoraServidorTELRADORResponse")]
-        System.Threading.Tasks.Task<System.DateTime> PegarHoraServidorTELRADORAsync();
+        System.Threading.Tasks.Task<System.DateTime> PegarHoraServidorSEFAsync();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IValidarLivro/ValidarSimplesNacional", ReplyAction="http://tempuri.org/IValidarLivro/ValidarSimplesNacionalResponse")]
         bool ValidarSimplesNacional(Validador.Core.SvcValidarLivro.TOArquivo arquivo);

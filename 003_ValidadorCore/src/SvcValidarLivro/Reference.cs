@@ -173,3 +173,49 @@ namespace Validador.Core.SvcValidarLivro {
         }
     }
 }
+
+namespace Validador.Core.SvcValidarLivro {
+    using System.Runtime.Serialization;
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="TOArquivo", Namespace="http://schemas.datacontract.org/2004/07/Validador.Servico")]
+    public partial class TOArquivo : object {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Cfdf { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string DocumentoIdentificacao { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string PeriodoReferencia { get; set; }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="MensagemInsercaoRegistroArquivo", Namespace="http://schemas.datacontract.org/2004/07/Validador.Servico")]
+    public partial class MensagemInsercaoRegistroArquivo : object {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Extensao { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string NomeArquivo { get; set; }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="MensagemExcecao", Namespace="http://schemas.datacontract.org/2004/07/Validador.Servico")]
+    public partial class MensagemExcecao : object {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string DocumentoCertificado { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Mensagem { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Detalhes { get; set; }
+    }
+}
