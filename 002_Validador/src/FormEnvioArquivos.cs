@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Validador.Core.Service;
 using Validador.Core.ServiceReferences;
@@ -95,7 +96,8 @@ namespace Validador
                                       DocumentoIdentificacao = _arquivoAtual.CNPJ
                                   };
 
-                    _arquivoAtual.ProcuracaoDigital = cliente.ValidarProcuracaoDigital(arquivo, "05");
+                    // Service calls leave the UI thread: Mono's HTTP client may wait on it and hang.
+                    _arquivoAtual.ProcuracaoDigital = Task.Run(() => cliente.ValidarProcuracaoDigital(arquivo, "05")).Result;
                 }
 
                 if (!_arquivoAtual.ProcuracaoDigital)
@@ -139,7 +141,7 @@ namespace Validador
                     {
                         using (var cliente = new ClienteValidacaoLVR(_certificadoDigital))
                         {
-                            dataUTC = cliente.PegarHoraServidorSEF();
+                            dataUTC = Task.Run(() => cliente.PegarHoraServidorSEF()).Result;
                         }
 
                         if (count++ > 5)

@@ -108,7 +108,7 @@ namespace Validador
             lblMensagem.Location = new Point(12, 12);
             lblMensagem.Name = "lblMensagem";
             lblMensagem.Size = new Size(496, 40);
-            lblMensagem.TabIndex = 0;
+            lblMensagem.TabIndex = 3;
             // 
             // txtDetalhes
             // 
@@ -118,7 +118,7 @@ namespace Validador
             txtDetalhes.ReadOnly = true;
             txtDetalhes.ScrollBars = ScrollBars.Both;
             txtDetalhes.Size = new Size(496, 220);
-            txtDetalhes.TabIndex = 1;
+            txtDetalhes.TabIndex = 2;
             txtDetalhes.WordWrap = false;
             // 
             // btnReportar
@@ -126,7 +126,7 @@ namespace Validador
             btnReportar.Location = new Point(352, 290);
             btnReportar.Name = "btnReportar";
             btnReportar.Size = new Size(75, 23);
-            btnReportar.TabIndex = 2;
+            btnReportar.TabIndex = 1;
             btnReportar.Text = "Reportar";
             btnReportar.UseVisualStyleBackColor = true;
             btnReportar.Click += BtnReportarClick;
@@ -136,7 +136,7 @@ namespace Validador
             btnFechar.Location = new Point(433, 290);
             btnFechar.Name = "btnFechar";
             btnFechar.Size = new Size(75, 23);
-            btnFechar.TabIndex = 3;
+            btnFechar.TabIndex = 0;
             btnFechar.Text = "Fechar";
             btnFechar.UseVisualStyleBackColor = true;
             btnFechar.Click += BtnFecharClick;

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Validador.Core.Enums;
 using Validador.Core.Service;
@@ -58,6 +59,10 @@ namespace Validador
                                  { imgConfiguracoes, new Image[] { Resources.bt_configuracoes, Resources.bt_configuracoes_hover, Resources.bt_configuracoes } },
                                  { imgAtualizar, new Image[] { Resources.bt_atualizar, Resources.bt_atualizar, Resources.bt_atualizar } }
                              };
+            foreach (var botao in _imagensBotoes)
+            {
+                botao.Key.Image = botao.Value[0];
+            }
 
             BackgroundImage = Resources.bg_validador_novo;
             lblVersao.Text = Resources.FormSelecaoArquivos_FormSelecaoArquivos_Versão__ + Assembly.GetExecutingAssembly().GetName().Version;
@@ -189,7 +194,9 @@ namespace Validador
             Cursor = Cursors.WaitCursor;
             try
             {
-                resultados = ServiceValidacao.ValidarArquivos(arquivos, certificado);
+                // The service calls run on a pool thread: made from the UI thread, with its
+                // synchronization context, a WCF call under Mono can wait forever for its reply.
+                resultados = Task.Run(() => ServiceValidacao.ValidarArquivos(arquivos, certificado)).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
@@ -547,12 +554,12 @@ namespace Validador
             // colEmpresa
             // 
             colEmpresa.Text = "Empresa";
-            colEmpresa.Width = 235;
+            colEmpresa.Width = 220;
             // 
             // colSituacao
             // 
             colSituacao.Text = "Situação";
-            colSituacao.Width = 120;
+            colSituacao.Width = 135;
             // 
             // btnResumoLivro
             // 

@@ -8,7 +8,8 @@ using UploadResponse = Validador.Core.SvcValidarLivro.UploadResponse;
 
 namespace ServicosSEF
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = true)]
+    // Mono's dispatcher sends a FaultException's message to the client only with IncludeExceptionDetailInFaults.
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false, IncludeExceptionDetailInFaults = true)]
     public class ServicoUploadLivro : IUploadLivro
     {
         readonly RepositorioSEF _repositorio;

@@ -9,7 +9,8 @@ using Validador.Core.SvcValidarLivro;
 
 namespace ServicosSEF
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = true)]
+    // Mono's dispatcher sends a FaultException's message to the client only with IncludeExceptionDetailInFaults.
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false, IncludeExceptionDetailInFaults = true)]
     public class ServicoValidarLivro : IValidarLivro
     {
         readonly RepositorioSEF _repositorio;

@@ -86,7 +86,7 @@ namespace ServicosSEF
                 {
                     contexto = _servidorAtualizacoes.GetContext();
                 }
-                catch (Exception) when (!_servidorAtualizacoes.IsListening)
+                catch (Exception)
                 {
                     return;
                 }

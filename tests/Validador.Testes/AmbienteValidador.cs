@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
 using ServicosSEF;
 using Validador.Core.TO;
 using Validador.Core.Util;
@@ -26,7 +27,8 @@ namespace Validador.Testes
             HelperEstrutura.CriarEstruturaPastasLocais();
             Directory.CreateDirectory(Path.Combine(Raiz, "livros"));
 
-            _servidor = ServidorSEF.Iniciar(18731, 18732, Path.Combine(Raiz, "sef"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atualizacoes"));
+            // Started off xunit's synchronization context, which the services would otherwise wait on.
+            _servidor = Task.Run(() => ServidorSEF.Iniciar(18731, 18732, Path.Combine(Raiz, "sef"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atualizacoes"))).Result;
             new Atualizador().ExecutarAtualizacao();
             HelperDLLNaoGerenciada.CarregarDLLValidador();
 

@@ -11,9 +11,11 @@ namespace Validador.Core.Util
         /// <summary>
         /// Writes an XML holding the file's content (Base64) in an element with the given Id, signed
         /// with an enveloped XML-DSig signature that references "#" + id and carries the certificate.
+        /// An id must be an XML name ("LFE...06/2024" is written "LFE...06_x002F_2024").
         /// </summary>
         public static void AssinarArquivoComXml(X509Certificate2 certificado, string id, string caminhoArquivo, string caminhoAssinatura)
         {
+            id = XmlConvert.EncodeLocalName(id);
             var documento = new XmlDocument { PreserveWhitespace = true };
             var raiz = documento.AppendChild(documento.CreateElement("LivroEletronico"));
             var conteudo = (XmlElement)raiz.AppendChild(documento.CreateElement("Conteudo"));

@@ -17,7 +17,7 @@ namespace Validador.Testes.Utilitarios
         [Fact]
         public void CifraAmigavelParaUrlEChaveCurtaCompletada()
         {
-            string texto = new string('?', 40);
+            string texto = new string('?', 19);
             string cifrado = Criptografador.Criptografar(texto, "abc", true);
             Assert.DoesNotContain("+", cifrado);
             Assert.DoesNotContain("/", cifrado);

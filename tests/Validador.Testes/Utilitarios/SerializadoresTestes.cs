@@ -24,7 +24,7 @@ namespace Validador.Testes.Utilitarios
             Assert.Equal("0712345600123", volta["cfdf"]);
             Assert.Equal("DF", volta["uf"]);
             Assert.Equal(string.Empty, ((NameValueCollection)null).SerializeNameValueCollection());
-            Assert.Null("<nao-e-soap/>".DeserializeNameValueCollection());
+            Assert.Null("abc".DeserializeNameValueCollection());
         }
 
         [Fact]

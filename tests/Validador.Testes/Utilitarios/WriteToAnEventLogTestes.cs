@@ -20,6 +20,7 @@ namespace Validador.Testes.Utilitarios
             Assert.Equal(EventLogEntryType.Error, entrada.EntryType);
             Assert.Equal("Portal Nota Legal", entrada.Source);
             Assert.Equal(234, entrada.InstanceId);
+            Directory.Delete(pasta, true);
         }
     }
 }
