@@ -287,7 +287,7 @@ namespace Validador
             Cursor = Cursors.WaitCursor;
             try
             {
-                new Atualizador().ExecutarAtualizacao();
+                Task.Run(() => new Atualizador().ExecutarAtualizacao()).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {

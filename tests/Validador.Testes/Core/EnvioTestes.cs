@@ -23,9 +23,9 @@ namespace Validador.Testes.Core
             _ambiente = ambiente;
         }
 
-        Arquivo Validado()
+        Arquivo Validado(string cabecalho = AmbienteValidador.CabecalhoBom)
         {
-            var arquivo = _ambiente.CriarLivro(AmbienteValidador.CabecalhoBom);
+            var arquivo = _ambiente.CriarLivro(cabecalho);
             ServiceValidacao.ValidarArquivos(new List<Arquivo> { arquivo }, _ambiente.Certificado);
             return arquivo;
         }
@@ -81,6 +81,18 @@ namespace Validador.Testes.Core
             Assert.Equal("O conteúdo do arquivo foi alterado após a validação. Ele deverá ser validado novamente.", resultado.Excecao.Message);
             Assert.False(File.Exists(arquivo.CaminhoENomeValidado));
             Assert.False(File.Exists(arquivo.CaminhoENomeResumoLivro));
+        }
+
+        [Fact]
+        public void CertificadoSemProcuracaoDoContribuinteERecusadoSemEnvio()
+        {
+            var arquivo = Validado(AmbienteValidador.CabecalhoBom.Replace("11222333000181", "06990590000123").Replace("0734567800123", "0734567800549"));
+            Assert.True(arquivo.ValidadoComSucesso);
+
+            var resultado = Enviar(arquivo);
+
+            Assert.Equal("O certificado digital 11.222.333/0001-81 não possui poderes para a entrega do arquivo do contribuinte de CF/DF0734567800549", resultado.Excecao.Message);
+            Assert.True(File.Exists(arquivo.CaminhoENomeValidado));
         }
     }
 }
