@@ -15,11 +15,7 @@ namespace Validador
         readonly List<TOLogProcessamentos> _log;
 
         IContainer components;
-        ListView lvLog;
-        ColumnHeader colDataHora;
-        ColumnHeader colArquivo;
-        ColumnHeader colDescricao;
-        ColumnHeader colExcecao;
+        TextBox txtLog;
         Button btnGravarLog;
         Button btnFechar;
 
@@ -27,25 +23,22 @@ namespace Validador
         {
             InitializeComponent();
             _log = log ?? new List<TOLogProcessamentos>();
-
-            foreach (var registro in _log)
-            {
-                lvLog.Items.Add(new ListViewItem(Campos(registro)));
-            }
+            txtLog.Text = string.Join(Environment.NewLine, Linhas()).Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
         }
 
         /// <summary>
-        /// The same columns are shown in the list and written to the saved file.
+        /// One entry a line, the same in the window and in the saved file; a validation log spans
+        /// several lines.
         /// </summary>
-        static string[] Campos(TOLogProcessamentos registro)
+        IEnumerable<string> Linhas()
         {
-            return new[]
+            return _log.Select(registro => string.Join(" - ", new[]
                    {
                        registro.DataHora.ToString("dd/MM/yyyy HH:mm:ss"),
                        registro.Arquivo?.Nome ?? string.Empty,
                        registro.Descricao ?? string.Empty,
                        registro.Excecao?.Message ?? string.Empty
-                   };
+                   }.Where(campo => campo.Length > 0)));
         }
 
         void BtnGravarLogClick(object sender, EventArgs e)
@@ -66,7 +59,7 @@ namespace Validador
                 btnGravarLog.Refresh();
                 try
                 {
-                    File.WriteAllLines(dialogo.FileName, _log.Select(registro => string.Join(" - ", Campos(registro).Where(campo => campo.Length > 0))));
+                    File.WriteAllLines(dialogo.FileName, Linhas());
                 }
                 finally
                 {
@@ -92,52 +85,28 @@ namespace Validador
 
         void InitializeComponent()
         {
-            lvLog = new ListView();
-            colDataHora = new ColumnHeader();
-            colArquivo = new ColumnHeader();
-            colDescricao = new ColumnHeader();
-            colExcecao = new ColumnHeader();
+            txtLog = new TextBox();
             btnGravarLog = new Button();
             btnFechar = new Button();
             SuspendLayout();
             // 
-            // lvLog
+            // txtLog
             // 
-            lvLog.Columns.AddRange(new[] { colDataHora, colArquivo, colDescricao, colExcecao });
-            lvLog.FullRowSelect = true;
-            lvLog.Location = new Point(12, 12);
-            lvLog.Name = "lvLog";
-            lvLog.Size = new Size(660, 300);
-            lvLog.TabIndex = 0;
-            lvLog.UseCompatibleStateImageBehavior = false;
-            lvLog.View = View.Details;
-            // 
-            // colDataHora
-            // 
-            colDataHora.Text = "Data/Hora";
-            colDataHora.Width = 120;
-            // 
-            // colArquivo
-            // 
-            colArquivo.Text = "Arquivo";
-            colArquivo.Width = 150;
-            // 
-            // colDescricao
-            // 
-            colDescricao.Text = "Descrição";
-            colDescricao.Width = 220;
-            // 
-            // colExcecao
-            // 
-            colExcecao.Text = "Erro";
-            colExcecao.Width = 160;
+            txtLog.Location = new Point(12, 12);
+            txtLog.Multiline = true;
+            txtLog.Name = "txtLog";
+            txtLog.ReadOnly = true;
+            txtLog.ScrollBars = ScrollBars.Both;
+            txtLog.Size = new Size(660, 300);
+            txtLog.TabIndex = 2;
+            txtLog.WordWrap = false;
             // 
             // btnGravarLog
             // 
             btnGravarLog.Location = new Point(491, 322);
             btnGravarLog.Name = "btnGravarLog";
             btnGravarLog.Size = new Size(100, 23);
-            btnGravarLog.TabIndex = 1;
+            btnGravarLog.TabIndex = 0;
             btnGravarLog.Text = Resources.FormLog_BtnGravarLogClick_Gravar_Log;
             btnGravarLog.UseVisualStyleBackColor = true;
             btnGravarLog.Click += BtnGravarLogClick;
@@ -147,7 +116,7 @@ namespace Validador
             btnFechar.Location = new Point(597, 322);
             btnFechar.Name = "btnFechar";
             btnFechar.Size = new Size(75, 23);
-            btnFechar.TabIndex = 2;
+            btnFechar.TabIndex = 1;
             btnFechar.Text = "Fechar";
             btnFechar.UseVisualStyleBackColor = true;
             btnFechar.Click += BtnFecharClick;
@@ -159,7 +128,7 @@ namespace Validador
             ClientSize = new Size(684, 357);
             Controls.Add(btnFechar);
             Controls.Add(btnGravarLog);
-            Controls.Add(lvLog);
+            Controls.Add(txtLog);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
