@@ -633,7 +633,7 @@ namespace Symelix.CCR.Utilitarios
           iSoma = iSoma + iCalc;
         }
         iResto = iSoma % 11;
-        sDigito = (11 - (iResto)).ToString();
+        sDigito = iResto == 0 ? "0" : (11 - (iResto)).ToString();
 
         if (sDigito == "10")
         {

@@ -97,7 +97,7 @@ namespace Validador
                                   };
 
                     // Service calls leave the UI thread: Mono's HTTP client may wait on it and hang.
-                    _arquivoAtual.ProcuracaoDigital = Task.Run(() => cliente.ValidarProcuracaoDigital(arquivo, "05")).Result;
+                    _arquivoAtual.ProcuracaoDigital = Task.Run(() => cliente.ValidarProcuracaoDigital(arquivo, "05")).GetAwaiter().GetResult();
                 }
 
                 if (!_arquivoAtual.ProcuracaoDigital)
@@ -141,7 +141,7 @@ namespace Validador
                     {
                         using (var cliente = new ClienteValidacaoLVR(_certificadoDigital))
                         {
-                            dataUTC = Task.Run(() => cliente.PegarHoraServidorSEF()).Result;
+                            dataUTC = Task.Run(() => cliente.PegarHoraServidorSEF()).GetAwaiter().GetResult();
                         }
 
                         if (count++ > 5)

@@ -235,17 +235,23 @@ namespace Validador
             form.ShowDialog();
 
             // A failed send leaves the file validated unless the send removed its validated copy.
+            // Failures recorded only in the results get their reason in the log shown.
+            var log = form.Log ?? new List<TOLogProcessamentos>();
             foreach (var resultado in form.ResultadosProcessamento)
             {
                 if (resultado.Sucesso)
                     resultado.Arquivo.Situacao = SituacaoArquivo.EnviadoComSucesso;
                 else
+                {
                     resultado.Arquivo.Situacao = File.Exists(resultado.Arquivo.CaminhoENomeValidado) ? SituacaoArquivo.Validado : SituacaoArquivo.NaoValidado;
+                    if (!log.Exists(registro => registro.Excecao == resultado.Excecao))
+                        log.Add(new TOLogProcessamentos(resultado.Arquivo, null, resultado.Excecao));
+                }
             }
             AtualizarSituacoes();
 
-            if (form.Log != null && form.Log.Count > 0)
-                new FormLog(form.Log).ShowDialog();
+            if (log.Count > 0)
+                new FormLog(log).ShowDialog();
         }
 
         void BtnResumoLivroClick(object sender, EventArgs e)

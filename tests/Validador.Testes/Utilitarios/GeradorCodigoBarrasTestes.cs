@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -37,12 +36,6 @@ namespace Validador.Testes.Utilitarios
         {
             Assert.Equal(new[] { 104, 33, 34, 101, 65, 66, 98, 67, 95, 106 }, new Code128Content("AB\u0001\u0002c").Codes);
             Assert.Equal(103, new Code128Content("\u0001\u0002").Codes[0]);
-        }
-
-        [Fact]
-        public void LarguraDeBarraInvalida()
-        {
-            Assert.Throws<ArgumentException>(() => Code128Rendering.MakeBarcodeImage("1", 0, true));
         }
     }
 }

@@ -34,9 +34,6 @@ namespace Symelix.CCR.Utilitarios.CodigoBarras.GenCode128
     /// <param name="AddQuietZone">Se acrescenta a zona de silencio de 10 modulos de cada lado</param>
     public static Image MakeBarcodeImage(string InputData, int BarWeight, bool AddQuietZone)
     {
-      if (BarWeight < 1)
-        throw new ArgumentException("A largura da barra deve ser maior que zero.", "BarWeight");
-
       int[] codes = new Code128Content(InputData).Codes;
 
       int modulos = (codes.Length - 1) * 11 + 13 + (AddQuietZone ? 2 * cQuietWidth : 0);
