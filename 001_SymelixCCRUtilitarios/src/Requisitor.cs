@@ -24,8 +24,8 @@ namespace Symelix.CCR.Utilitarios
         {
             try
             {
-                var client = new WebClient { Encoding = Encoding.UTF8 };
-                return client.DownloadString(Url);
+                using (var client = new WebClient { Encoding = Encoding.UTF8 })
+                    return client.DownloadString(Url);
             }
             catch (Exception ex)
             {

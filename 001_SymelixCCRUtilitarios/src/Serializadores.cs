@@ -108,7 +108,8 @@ namespace Symelix.CCR.Utilitarios
                     else
                         tmpStr = JsonString.Substring(indices[i], indices[i + 1] - indices[i] - 1);
 
-                    var itemDeserializado = JsonConvert.DeserializeObject<Dictionary<string, object>>(tmpStr);
+                    // Reads the object at the start of the piece; a separator or closing bracket after it is left unread.
+                    var itemDeserializado = JsonSerializer.CreateDefault().Deserialize<Dictionary<string, object>>(new JsonTextReader(new StringReader(tmpStr)));
                     dados.Add(itemDeserializado);
                 }
             }
@@ -136,6 +137,21 @@ namespace Symelix.CCR.Utilitarios
                 if (searchIndex == -1)
                     break;
                 indices.Add(searchIndex);
+
+                // The search goes on after the object's closing brace, so braces nested in it or quoted in its text start no item.
+                bool entreAspas = false;
+                for (int profundidade = 0; searchIndex < TextLength; searchIndex++)
+                {
+                    char caractere = strJson[searchIndex];
+                    if (entreAspas && caractere == '\\')
+                        searchIndex++;
+                    else if (caractere == '"')
+                        entreAspas = !entreAspas;
+                    else if (!entreAspas && caractere == '{')
+                        profundidade++;
+                    else if (!entreAspas && caractere == '}' && --profundidade == 0)
+                        break;
+                }
             }
 
             return indices;

@@ -164,7 +164,7 @@ namespace Symelix.CCR.Utilitarios
     /// <returns></returns>
     public static Boolean ValidarEmail(this string email)
     {
-      Regex VerificaEMail = new Regex(@"^[A-Za-z0-9](([_\.\-]?[a-zA-Z0-9]+)*)@([A-Za-z0-9]+)(([\.\-]?[a-zA-Z0-9]+)*)\.([A-Za-z]{2,})$");
+      Regex VerificaEMail = new Regex(@"^[A-Za-z0-9](([_\.\-]?[a-zA-Z0-9])*)@([A-Za-z0-9])(([\.\-]?[a-zA-Z0-9])*)\.([A-Za-z]{2,})$");
       return VerificaEMail.IsMatch(email);
     }
 

@@ -134,9 +134,9 @@ namespace Validador
                     DateTime dataUTC;
                     var count = 0;
 
-                    // The server time is fetched again while it comes back as DateTime.MinValue.
-                    // Because count is checked after each call, six replies can be accepted. On
-                    // the seventh call the exception is thrown before that reply is checked.
+                    // The server time is fetched again while it comes back as DateTime.MinValue,
+                    // seven times at most. If none of the replies is valid, the file is recorded
+                    // as failed and the loop moves on.
                     do
                     {
                         using (var cliente = new ClienteValidacaoLVR(_certificadoDigital))
@@ -145,10 +145,17 @@ namespace Validador
                         }
 
                         if (count++ > 5)
-                            throw new Exception("Não foi possível estabelecer uma conexão com o servidor.");
+                            break;
 
                     }
                     while (dataUTC == new DateTime(0001, 01, 01, 00, 00, 00));
+
+                    if (dataUTC == new DateTime(0001, 01, 01, 00, 00, 00))
+                    {
+                        _arquivosProcessados.Add(_arquivoAtual);
+                        ResultadosProcessamento.Add(new TOResultadoEnvio(_arquivoAtual, new Exception("Não foi possível estabelecer uma conexão com o servidor.")));
+                        continue;
+                    }
 
                     // The last 18 characters of the generated name are replaced by the server time
                     // in "yyyyMMddHHmmssffff", which is 4+2+2+2+2+2+4 = 18 characters. The name
@@ -404,6 +411,8 @@ namespace Validador
             {
                 AlterarTextoSituacao("Processo cancelado", _arquivoAtual.Nome);
                 AdicionarLog("Processo cancelado.");
+                // The cancellation has already concluded the operations.
+                return;
             }
             else if (_excessaoAoIniciarBackgroundWorker != null)
             {
@@ -459,14 +468,9 @@ namespace Validador
             if (e.Length == 0)
                 return;
 
-            // Compression progress is split into two halves. While the helper's current file is
-            // the validated file, the value covers 0–50%; otherwise Length is added first, so it
-            // covers 50–100%. With Length 200 and BytesRead 50, that gives 50*100/400 = 12 or
-            // 250*100/400 = 62.
-            var total = ((_arquivoAtual.CaminhoENomeValidado == _helperCompressao.ArquivoAtual)
-                           ? e.BytesRead
-                           : e.BytesRead + e.Length)
-                          * 100 / (e.Length * 2);
+            // Only the signature file is compressed, so its progress covers 0–100%. With Length
+            // 200 and BytesRead 50, that gives 50*100/200 = 25.
+            var total = e.BytesRead * 100 / e.Length;
 
             compressBackgroundWorker.ReportProgress((int)(total));
         }
@@ -575,9 +579,8 @@ namespace Validador
 
         void BtnLogClick(object sender, EventArgs e)
         {
-            var form = new FormLog(Log);
-
-            form.ShowDialog();
+            using (var form = new FormLog(Log))
+                form.ShowDialog();
         }
 
         static string BytesToMegaBytesString(long bytes)

@@ -7,7 +7,7 @@ namespace Symelix.CCR.Utilitarios.CodigoBarras
     {
         public static byte[] Gerar (string input)
         {
-            var img = GenCode128.Code128Rendering.MakeBarcodeImage(input, 2, true);
+            using (var img = GenCode128.Code128Rendering.MakeBarcodeImage(input, 2, true))
             using (var ms = new MemoryStream())
             {
                 img.Save(ms, ImageFormat.Gif);

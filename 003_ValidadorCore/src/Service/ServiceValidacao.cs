@@ -107,15 +107,21 @@ namespace Validador.Core.Service
                             String pathTempXMLPNLDescriptografado = System.IO.Path.Combine(HelperEstrutura.DirTemp, Guid.NewGuid() + ".cas");
                             // The PNL lookup result is stored encrypted in a temporary file named
                             // with a new Guid, so files in the same temp folder never collide. It
-                            // is deleted once the validation call returns.
+                            // is deleted once the validation call returns or throws.
                             File.WriteAllBytes(pathTempXMLPNLDescriptografado, HelperCriptografia.Criptografar(inscricaoBuscaPNL));
 
-                            // The position and count are passed only for the progress text handed
-                            // to the external validator.
-                            TOResultadoValidacao resultadoArquivoRetorno = ExecutarValidacaoArquivo(arquivo, arquivos.IndexOf(arquivo), arquivos.Count, pathTempXMLPNLDescriptografado, certificado);
-
-                            // Deleta o arquivo temporário do PNL
-                            File.Delete(pathTempXMLPNLDescriptografado);
+                            TOResultadoValidacao resultadoArquivoRetorno;
+                            try
+                            {
+                                // The position and count are passed only for the progress text handed
+                                // to the external validator.
+                                resultadoArquivoRetorno = ExecutarValidacaoArquivo(arquivo, arquivos.IndexOf(arquivo), arquivos.Count, pathTempXMLPNLDescriptografado, certificado);
+                            }
+                            finally
+                            {
+                                // Deleta o arquivo temporário do PNL
+                                File.Delete(pathTempXMLPNLDescriptografado);
+                            }
 
                             // The hash and the generated name are set after validation, so the
                             // hash reflects the file as it stands at that point.
@@ -209,8 +215,8 @@ namespace Validador.Core.Service
             {
                 bool passouPorChecagemOffline = true;
                 // The offline checks append to this same builder, so their messages come before
-                // the external validator's log.
-                StringBuilder LogRetorno = GerarCabecalhoLog(arquivo);
+                // the external validator's log. The header goes in front once the result is known.
+                StringBuilder LogRetorno = new StringBuilder();
 
                 // Executa as checagens OFFLINE
                 if (arquivo.SimplesNacional)
@@ -334,6 +340,7 @@ namespace Validador.Core.Service
                 }
 
                 arquivo.ValidadoComSucesso = resultadoArquivo == ResultadoValidacao.Sucesso;
+                LogRetorno.Insert(0, GerarCabecalhoLog(arquivo).ToString());
 
                 DateTime dataHoraServidor;
 
@@ -413,11 +420,13 @@ namespace Validador.Core.Service
                 if (!PerformanceCounterCategory.Exists("Memory"))
                     return true;
 
-                PerformanceCounter ramCounter = new PerformanceCounter("Memory", "Available MBytes");
-                // Integer division drops the remainder. A 1,572,864-byte file counts as 1 MB, and
-                // anything under 1,048,576 bytes counts as 0.
-                int tamanhoArquivoEmMegas = Convert.ToInt32(new FileInfo(arquivo.CaminhoENome).Length / 1024 / 1024);
-                return tamanhoArquivoEmMegas < ramCounter.NextValue();
+                using (PerformanceCounter ramCounter = new PerformanceCounter("Memory", "Available MBytes"))
+                {
+                    // Integer division drops the remainder. A 1,572,864-byte file counts as 1 MB, and
+                    // anything under 1,048,576 bytes counts as 0.
+                    int tamanhoArquivoEmMegas = Convert.ToInt32(new FileInfo(arquivo.CaminhoENome).Length / 1024 / 1024);
+                    return tamanhoArquivoEmMegas < ramCounter.NextValue();
+                }
             }
             catch (Exception)
             {

@@ -35,6 +35,11 @@ namespace Validador.Testes.Utilitarios
             Assert.Equal(1L, itens[0]["a"]);
             Assert.Equal("x", itens[1]["b"]);
             Assert.Null("{\"a\":".DeserializeJsonString());
+
+            var lista = "[{\"a\":{\"b\":1}}, {\"c\":\"x}\"}]".DeserializeJsonString();
+            Assert.Equal(2, lista.Count);
+            Assert.Equal(1L, (long)((Newtonsoft.Json.Linq.JObject)lista[0]["a"])["b"]);
+            Assert.Equal("x}", lista[1]["c"]);
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using Symelix.CCR.Utilitarios;
 using Xunit;
 
@@ -34,6 +36,9 @@ namespace Validador.Testes.Utilitarios
         {
             Assert.True("fulano.tal@exemplo.com.br".ValidarEmail());
             Assert.False("fulano@exemplo".ValidarEmail());
+            var enderecoLongo = Task.Run(() => "fulanodetalsilvasantosoliveira".ValidarEmail() || "fulano@contabilidadesilvasantosoliveira".ValidarEmail());
+            Assert.True(enderecoLongo.Wait(TimeSpan.FromSeconds(10)));
+            Assert.False(enderecoLongo.Result);
             Assert.False("senha 123".ValidarSenha());
             Assert.False("12a".ValidarSomenteNumero());
         }
