@@ -32,13 +32,13 @@ namespace Validador.Testes.Utilitarios
         }
 
         [Fact]
-        public void FormatosDeEmailSenhaENumero()
+        public async Task FormatosDeEmailSenhaENumero()
         {
             Assert.True("fulano.tal@exemplo.com.br".ValidarEmail());
             Assert.False("fulano@exemplo".ValidarEmail());
             var enderecoLongo = Task.Run(() => "fulanodetalsilvasantosoliveira".ValidarEmail() || "fulano@contabilidadesilvasantosoliveira".ValidarEmail());
-            Assert.True(enderecoLongo.Wait(TimeSpan.FromSeconds(10)));
-            Assert.False(enderecoLongo.Result);
+            Assert.Same(enderecoLongo, await Task.WhenAny(enderecoLongo, Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.False(await enderecoLongo);
             Assert.False("senha 123".ValidarSenha());
             Assert.False("12a".ValidarSomenteNumero());
         }
