@@ -12,11 +12,6 @@ namespace Validador.Core.Util
     {
         volatile bool _pararCompressao;
 
-        /// <summary>
-        /// The path of the file being compressed.
-        /// </summary>
-        public string ArquivoAtual { get; private set; }
-
         /// <param name="arquivos">Entry name in the zip to the path of the file it holds.</param>
         public void ZiparArquivos(string caminhoZip, Dictionary<string, string> arquivos, EventHandler<StreamWithProgress.ProgressChangedEventArgs> progresso)
         {
@@ -28,7 +23,6 @@ namespace Validador.Core.Util
                 zip.Password = Seguranca.SenhaCompressao;
                 foreach (var arquivo in arquivos)
                 {
-                    ArquivoAtual = arquivo.Value;
                     zip.PutNextEntry(new ZipEntry(arquivo.Key));
 
                     using (var origem = new StreamWithProgress(File.OpenRead(arquivo.Value)))
