@@ -96,8 +96,9 @@ namespace Validador
                                       DocumentoIdentificacao = _arquivoAtual.CNPJ
                                   };
 
-                    // Service calls leave the UI thread: Mono's HTTP client may wait on it and hang.
-                    _arquivoAtual.ProcuracaoDigital = Task.Run(() => cliente.ValidarProcuracaoDigital(arquivo, "05")).GetAwaiter().GetResult();
+                    // Service calls run on a thread of their own: Mono's HTTP client may wait on the
+                    // UI thread and hang, and a pool task would be run inline by the waiting UI thread.
+                    _arquivoAtual.ProcuracaoDigital = Task.Factory.StartNew(() => cliente.ValidarProcuracaoDigital(arquivo, "05"), TaskCreationOptions.LongRunning).GetAwaiter().GetResult();
                 }
 
                 if (!_arquivoAtual.ProcuracaoDigital)
@@ -141,7 +142,7 @@ namespace Validador
                     {
                         using (var cliente = new ClienteValidacaoLVR(_certificadoDigital))
                         {
-                            dataUTC = Task.Run(() => cliente.PegarHoraServidorSEF()).GetAwaiter().GetResult();
+                            dataUTC = Task.Factory.StartNew(() => cliente.PegarHoraServidorSEF(), TaskCreationOptions.LongRunning).GetAwaiter().GetResult();
                         }
 
                         if (count++ > 5)

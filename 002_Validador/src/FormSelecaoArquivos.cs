@@ -194,9 +194,10 @@ namespace Validador
             Cursor = Cursors.WaitCursor;
             try
             {
-                // The service calls run on a pool thread: made from the UI thread, with its
-                // synchronization context, a WCF call under Mono can wait forever for its reply.
-                resultados = Task.Run(() => ServiceValidacao.ValidarArquivos(arquivos, certificado)).GetAwaiter().GetResult();
+                // The service calls run on a thread of their own: made from the UI thread, with its
+                // synchronization context, a WCF call under Mono can wait forever for its reply. A
+                // pool task could be run inline by the waiting UI thread.
+                resultados = Task.Factory.StartNew(() => ServiceValidacao.ValidarArquivos(arquivos, certificado), TaskCreationOptions.LongRunning).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
@@ -293,7 +294,7 @@ namespace Validador
             Cursor = Cursors.WaitCursor;
             try
             {
-                Task.Run(() => new Atualizador().ExecutarAtualizacao()).GetAwaiter().GetResult();
+                Task.Factory.StartNew(() => new Atualizador().ExecutarAtualizacao(), TaskCreationOptions.LongRunning).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
