@@ -36,7 +36,7 @@ namespace Validador
                     }
                     catch (Exception ex)
                     {
-                        throw new AtualizacoesDownloadExececao("Não foi possível baixar o arquivo de atualização " + arquivo.Nome + ".", ex);
+                        throw new AtualizacoesDownloadExcecao("Não foi possível baixar o arquivo de atualização " + arquivo.Nome + ".", ex);
                     }
 
                     if (HelperCriptografia.GerarHashDeArquivo(caminho) != arquivo.Hash)
@@ -45,7 +45,7 @@ namespace Validador
                         {
                             throw new DllCorrompidaExcecao("O arquivo " + arquivo.Nome + " foi baixado corrompido.");
                         }
-                        throw new AtualizacoesDownloadExececao("O arquivo de atualização " + arquivo.Nome + " foi baixado com conteúdo diferente do esperado.");
+                        throw new AtualizacoesDownloadExcecao("O arquivo de atualização " + arquivo.Nome + " foi baixado com conteúdo diferente do esperado.");
                     }
                 }
             }
