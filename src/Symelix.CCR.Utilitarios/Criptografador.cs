@@ -33,14 +33,14 @@ namespace Symelix.CCR.Utilitarios {
       }
 
       byte[] inputBytes = Encoding.UTF8.GetBytes(input);
-      byte[] envTeste = Encoding.UTF8.GetBytes(senha);
+      byte[] saltBytes = Encoding.UTF8.GetBytes(senha);
 
       var resposta = "";
 
       using (var aes = new AesManaged()) {
         var rfc = new Rfc2898DeriveBytes(
           senha,
-          envTeste
+          saltBytes
         );
 
         aes.BlockSize = aes.LegalBlockSizes[0].MaxSize;
@@ -91,13 +91,13 @@ namespace Symelix.CCR.Utilitarios {
       }
 
       byte[] inputBytes = Convert.FromBase64String(input);
-      byte[] envTeste = Encoding.UTF8.GetBytes(senha);
+      byte[] saltBytes = Encoding.UTF8.GetBytes(senha);
 
       var resposta = "";
       using (var aes = new AesManaged()) {
         var rfc = new Rfc2898DeriveBytes(
           senha,
-          envTeste
+          saltBytes
         );
 
         aes.BlockSize = aes.LegalBlockSizes[0].MaxSize;
@@ -106,15 +106,15 @@ namespace Symelix.CCR.Utilitarios {
         aes.Key = rfc.GetBytes(aes.KeySize / 8);
         aes.IV = rfc.GetBytes(aes.BlockSize / 8);
 
-        using (var encryptor = aes.CreateDecryptor()) {
+        using (var decryptor = aes.CreateDecryptor()) {
           using (MemoryStream ms = new MemoryStream()) {
-            using (CryptoStream writer = new CryptoStream(ms, encryptor, CryptoStreamMode.Write)) {
+            using (CryptoStream writer = new CryptoStream(ms, decryptor, CryptoStreamMode.Write)) {
               writer.Write(inputBytes, 0, inputBytes.Length);
               writer.Flush();
               writer.Close();
 
-              byte[] descryptedBytes = ms.ToArray();
-              resposta = Encoding.UTF8.GetString(descryptedBytes, 0, descryptedBytes.Length);
+              byte[] decryptedBytes = ms.ToArray();
+              resposta = Encoding.UTF8.GetString(decryptedBytes, 0, decryptedBytes.Length);
             }
           }
         }

@@ -667,12 +667,12 @@ namespace Symelix.CCR.Utilitarios
       sConta = retiraMascara(pConta);
       if (sConta.Length <= 8)
       {
-        var parata2 = sConta.Substring(0, sConta.Length - 1);
+        var parte2 = sConta.Substring(0, sConta.Length - 1);
         var verificador = sConta.Substring(sConta.Length - 1, 1);
 
-        if (parata2.Length < 8)
+        if (parte2.Length < 8)
         {
-          parata2 = completaString(parata2, "0", 8);
+          parte2 = completaString(parte2, "0", 8);
         }
 
         int x, iAtual, iCalc;
@@ -680,7 +680,7 @@ namespace Symelix.CCR.Utilitarios
 
         for (x = 0; x <= 7; x++)
         {
-          iAtual = int.Parse(parata2.Substring(x, 1));
+          iAtual = int.Parse(parte2.Substring(x, 1));
           iCalc = iAtual * vtPeso[x];
           iSoma = iSoma + iCalc;
         }

@@ -286,21 +286,21 @@ namespace Validador
             {
                 AdicionarLog("Iniciou Compressão");
 
-                var aslv = _arquivoAtual.CaminhoENomeAssinatura;
+                var caminhoAssinatura = _arquivoAtual.CaminhoENomeAssinatura;
 
                 // The zip entry name is the generated name plus the last four characters of the
                 // signature path, which is its extension when that extension has a dot and three
                 // letters.
-                var nomeDir = _arquivoAtual.NomeGeradoParaOArquivo + aslv.Substring(aslv.Length - 4, 4);
-                var file = new Dictionary<string, string>
-                           {
+                var nomeEntrada = _arquivoAtual.NomeGeradoParaOArquivo + caminhoAssinatura.Substring(caminhoAssinatura.Length - 4, 4);
+                var arquivos = new Dictionary<string, string>
                                {
-                                   nomeDir, aslv
-                               }
-                           };
+                                   {
+                                       nomeEntrada, caminhoAssinatura
+                                   }
+                               };
 
                 _helperCompressao = new HelperCompressao();
-                _helperCompressao.ZiparArquivos(_arquivoAtual.CaminhoENomeCompressao, file, CompressStreamWithProgressProgressChanged);
+                _helperCompressao.ZiparArquivos(_arquivoAtual.CaminhoENomeCompressao, arquivos, CompressStreamWithProgressProgressChanged);
             }
             catch (Exception ex)
             {
@@ -394,15 +394,15 @@ namespace Validador
             progressBar.Value = e.ProgressPercentage;
 
             var segundos = (DateTime.Now - _horaInicioProcessoAtual).TotalSeconds;
-            // This is bytes per second, and it is divided by 1024 when shown. For example,
-            // 2,097,152 bytes in 4 s gives 524,288 B/s, displayed as 512.
-            var kilobytesPorSegundo = (int)(_bytesLidosProcessoAtual / segundos);
+            // Divided by 1024 when shown. For example, 2,097,152 bytes in 4 s gives 524,288 B/s,
+            // displayed as 512.
+            var bytesPorSegundo = (int)(_bytesLidosProcessoAtual / segundos);
 
             lblProgresso.Text =
                 string.Format("{0} MB de {1} MB - {2} KB/ps",
                     BytesToMegaBytesString(_bytesLidosProcessoAtual),
                     BytesToMegaBytesString(new FileInfo(_arquivoAtual.CaminhoENomeCompressao).Length),
-                    kilobytesPorSegundo / 1024);
+                    bytesPorSegundo / 1024);
         }
         void UploadBackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {

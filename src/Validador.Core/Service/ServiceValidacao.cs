@@ -104,23 +104,23 @@ namespace Validador.Core.Service
                                 throw new Exception(String.Format("ValidarPNL => Inscrição (CFDF): {0}\n{1}", arquivo.CFDF, ex.Message), ex);
                             }
 
-                            String pathTempXMLPNLDescriptografado = System.IO.Path.Combine(HelperEstrutura.DirTemp, Guid.NewGuid() + ".cas");
+                            String pathTempXMLPNLCriptografado = System.IO.Path.Combine(HelperEstrutura.DirTemp, Guid.NewGuid() + ".cas");
                             // The PNL lookup result is stored encrypted in a temporary file named
                             // with a new Guid, so files in the same temp folder never collide. It
                             // is deleted once the validation call returns or throws.
-                            File.WriteAllBytes(pathTempXMLPNLDescriptografado, HelperCriptografia.Criptografar(inscricaoBuscaPNL));
+                            File.WriteAllBytes(pathTempXMLPNLCriptografado, HelperCriptografia.Criptografar(inscricaoBuscaPNL));
 
                             TOResultadoValidacao resultadoArquivoRetorno;
                             try
                             {
                                 // The position and count are passed only for the progress text handed
                                 // to the external validator.
-                                resultadoArquivoRetorno = ExecutarValidacaoArquivo(arquivo, arquivos.IndexOf(arquivo), arquivos.Count, pathTempXMLPNLDescriptografado, certificado);
+                                resultadoArquivoRetorno = ExecutarValidacaoArquivo(arquivo, arquivos.IndexOf(arquivo), arquivos.Count, pathTempXMLPNLCriptografado, certificado);
                             }
                             finally
                             {
                                 // Deleta o arquivo temporário do PNL
-                                File.Delete(pathTempXMLPNLDescriptografado);
+                                File.Delete(pathTempXMLPNLCriptografado);
                             }
 
                             // The hash and the generated name are set after validation, so the
@@ -189,11 +189,11 @@ namespace Validador.Core.Service
             if (cpf.Length == 14)
                 return cpf;
 
-            StringBuilder zeros = new StringBuilder();
+            StringBuilder preenchimento = new StringBuilder();
             for (int inicio = 0, fim = 14 - cpf.Length; inicio < fim; inicio++)
-                zeros.Append("X");
+                preenchimento.Append("X");
 
-            return zeros.Append(cpf).ToString();
+            return preenchimento.Append(cpf).ToString();
         }
 
         private static TOResultadoValidacao ExecutarValidacaoArquivo(Arquivo arquivo, int indexArquivoAtual, int totalArquivos, string caminhoXmlValidacaoPNL, TOCertificadoDigital certificado)
