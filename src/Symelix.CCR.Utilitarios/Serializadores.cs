@@ -97,8 +97,7 @@ namespace Symelix.CCR.Utilitarios
 
             try
             {
-                List<int> indices = new List<int>();
-                indices = RetornarListaPosicoesColchetes(JsonString);
+                List<int> indices = RetornarListaPosicoesColchetes(JsonString);
 
                 for (int i = 0; i < indices.Count; i++)
                 {
@@ -122,18 +121,17 @@ namespace Symelix.CCR.Utilitarios
         }
         private static List<int> RetornarListaPosicoesColchetes(string Json)
         {
-            string strJson = Json;
             List<int> indices = new List<int>();
             int startIndex, TextLength, searchIndex, searchTextLength;
 
-            TextLength = strJson.Length;
+            TextLength = Json.Length;
             startIndex = 0;
             searchTextLength = 0;
 
             for (searchIndex = 0; startIndex <= TextLength && searchIndex > -1; startIndex = searchIndex + 1)
             {
                 searchTextLength = TextLength - startIndex;
-                searchIndex = strJson.IndexOf("{", startIndex, searchTextLength);
+                searchIndex = Json.IndexOf("{", startIndex, searchTextLength);
                 if (searchIndex == -1)
                     break;
                 indices.Add(searchIndex);
@@ -142,7 +140,7 @@ namespace Symelix.CCR.Utilitarios
                 bool entreAspas = false;
                 for (int profundidade = 0; searchIndex < TextLength; searchIndex++)
                 {
-                    char caractere = strJson[searchIndex];
+                    char caractere = Json[searchIndex];
                     if (entreAspas && caractere == '\\')
                         searchIndex++;
                     else if (caractere == '"')

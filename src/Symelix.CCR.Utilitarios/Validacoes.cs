@@ -946,8 +946,7 @@ namespace Symelix.CCR.Utilitarios
         }
         else
         {
-          var i = 10 - iResto;
-          sDigito1 = (i).ToString();
+          sDigito1 = (10 - iResto).ToString();
         }
 
         sTemp = sTemp + sDigito1;

@@ -149,9 +149,9 @@ namespace Validador
                             break;
 
                     }
-                    while (dataUTC == new DateTime(0001, 01, 01, 00, 00, 00));
+                    while (dataUTC == DateTime.MinValue);
 
-                    if (dataUTC == new DateTime(0001, 01, 01, 00, 00, 00))
+                    if (dataUTC == DateTime.MinValue)
                     {
                         _arquivosProcessados.Add(_arquivoAtual);
                         ResultadosProcessamento.Add(new TOResultadoEnvio(_arquivoAtual, new Exception("Não foi possível estabelecer uma conexão com o servidor.")));
@@ -471,9 +471,7 @@ namespace Validador
 
             // Only the signature file is compressed, so its progress covers 0–100%. With Length
             // 200 and BytesRead 50, that gives 50*100/200 = 25.
-            var total = e.BytesRead * 100 / e.Length;
-
-            compressBackgroundWorker.ReportProgress((int)(total));
+            compressBackgroundWorker.ReportProgress((int)(e.BytesRead * 100 / e.Length));
         }
         void UploadStreamWithProgressProgressChanged(object sender, StreamWithProgress.ProgressChangedEventArgs e)
         {

@@ -83,7 +83,7 @@ namespace Validador.Core.Service
                                 {
                                     Arquivo = arquivo,
                                     Resultado = ResultadoValidacao.Erros,
-                                    LogValidacao = GerarCabecalhoLog(arquivo) + "O número de inscrição no CF/DF e o nº de inscrição no CNPJ informados no arquivo não pertencem ao mesmo contribuinte. Retifique as informações do arquivo para fazer a validação."
+                                    LogValidacao = msgInconsistencia
                                 });
 
                                 // On a registration mismatch the log file is still written before
