@@ -97,7 +97,7 @@ namespace Symelix.CCR.Utilitarios
 
             try
             {
-                List<int> indices = RetornarListaPosicoesColchetes(JsonString);
+                List<int> indices = RetornarListaPosicoesChaves(JsonString);
 
                 for (int i = 0; i < indices.Count; i++)
                 {
@@ -119,7 +119,7 @@ namespace Symelix.CCR.Utilitarios
 
             return dados;
         }
-        private static List<int> RetornarListaPosicoesColchetes(string Json)
+        private static List<int> RetornarListaPosicoesChaves(string Json)
         {
             List<int> indices = new List<int>();
             int startIndex, TextLength, searchIndex, searchTextLength;

@@ -239,16 +239,16 @@ namespace Symelix.CCR.Utilitarios
       pAgencia = retiraMascara(pAgencia);
 
       Boolean bRetorno = true;
-      string ssoma, sTemp, sDigito;
+      string parte2, sTemp, sDigito;
       int x, iAtual, iCalc;
       int iSoma = 0, iResto = 0;
       if (pAgencia.Length == 5)
       {
-        ssoma = pAgencia.Substring(0, 4);
+        parte2 = pAgencia.Substring(0, 4);
         sTemp = pAgencia.Substring(4, 1);
         for (x = 0; x <= 3; x++)
         {
-          iAtual = int.Parse(ssoma.Substring(x, 1));
+          iAtual = int.Parse(parte2.Substring(x, 1));
           iCalc = iAtual * (6 + (x));
           iSoma = iSoma + iCalc;
         }

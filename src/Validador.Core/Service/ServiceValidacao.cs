@@ -239,7 +239,7 @@ namespace Validador.Core.Service
                 }
 
                 string xmlResumoLivroRetorno = null;
-                string tipoEmpresaNode = null;
+                string tipoEmpresa = null;
                 XmlNode dadosLivro = null;
 
                 ResultadoValidacao resultadoArquivo;
@@ -327,7 +327,7 @@ namespace Validador.Core.Service
 
                     // If DadosLivro or TipoEmpresa is absent, the company type falls back to "00",
                     // the same default used in the name.
-                    tipoEmpresaNode = dadosLivro?.SelectSingleNode("TipoEmpresa")?.InnerText ?? "00";
+                    tipoEmpresa = dadosLivro?.SelectSingleNode("TipoEmpresa")?.InnerText ?? "00";
 
                     XmlNode NoRetorno = xmlRetorno.GetElementsByTagName("Retorno")[0];
                     // Removendo mensagens de retorno para compor o xml de resumo
@@ -361,7 +361,7 @@ namespace Validador.Core.Service
                     NomeGeradoParaOArquivo += arquivo.CFDF;                                                                    // Inscrição estadual
                     NomeGeradoParaOArquivo += certificado.isECnpj(certificado.X509) ? certificado.cnpj : FormatarCPF(certificado.CPF);       // CNPJ ou CPF do contribuinte que realizou validação
                     NomeGeradoParaOArquivo += arquivo.PeriodoReferencia?.Replace("/", "") ?? "00000000";                       // Período de referência sem barra
-                    NomeGeradoParaOArquivo += tipoEmpresaNode ?? "00";                                                          // Tipo de empresa ou 00 se não for identificado
+                    NomeGeradoParaOArquivo += tipoEmpresa ?? "00";                                                              // Tipo de empresa ou 00 se não for identificado
                     // This uses 18 digits down to ten-thousandths of a second, so two validations
                     // of the same book get different names. For example, 13:05:09.1234 ends the
                     // name with "1305091234".
